@@ -93,6 +93,9 @@ public class Home : UnityEngine.MonoBehaviour {
         // SetAudioButton sets the final sprites of both buttons from the stored flags.
         this.SetAudioButton();
     }
+    public void PlayClick() {
+        UnityEngine.Application.LoadLevel(Valuables.SCENE_SELECTMAP);
+    }
     public void SettingClick() {
         this.State = Home.HomeState.SETTING;
         this.Setting.SetActive(true);

@@ -89,7 +89,7 @@ public class Supporter : MonoBehaviour
     {
         while (true)
         {
-            if (GameController.action.gameState == Valuables.GameState.PLAYING && GameController.action.Doing == Valuables.Doing.NULL)
+            if (GameController.action.gameState == Valuables.GameState.PLAYING && GameController.action.Doing == Valuables.Do.NULL)
             {
                 GetSupport(false);
                 GameController.action.RuleChecker(jewelAvaiable[0], jewelAvaiable[1]);

@@ -1,0 +1,11 @@
+/*
+ * One level's progress: its number, stars, high score, lock and background.
+ */
+public class Player
+{
+    public int Level;
+    public int Stars;
+    public int HightScore;
+    public bool Locked;
+    public int Background;
+}

@@ -1,0 +1,78 @@
+// Runs the example's scenes through the host, as the example does, and collects what it prints.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Example;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public sealed class Game : IDisposable
+    {
+        readonly StringWriter output = new StringWriter();
+        readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+        // The cross-promotion server is unreachable unless a test starts one.
+        public Game(string proxy = "http://127.0.0.1:9")
+        {
+            HttpClient.DefaultProxy = new WebProxy(proxy);
+            Host.DataPath = data;
+            Host.Seed = 1;
+            Host.Out = output;
+            Scenes.ClearPreferences = false;
+            Scenes.Register();
+            Restart();
+        }
+
+        public string DataPath { get { return data; } }
+
+        public void Restart()
+        {
+            Host.Start();
+        }
+
+        public string Run(params string[] commands)
+        {
+            int start = output.GetStringBuilder().Length;
+            foreach (string command in commands)
+            {
+                Commands.Run(command);
+            }
+            return output.ToString().Substring(start).Replace("\r", "");
+        }
+
+        public T Find<T>() where T : Component
+        {
+            return Host.Objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+        }
+
+        // Home, the level map, the level, and a tap outside the intro's block.
+        public string Play(int level)
+        {
+            return Run("wait 4", "press Home.PlayClick", "press CameraMovement.LevelClick " + level, "wait 1", "touch 240 800", "wait 2");
+        }
+
+        // Levels 1 to n open, as won levels leave them.
+        public void Unlock(int n)
+        {
+            PlayerPrefs.DeleteAll();
+            Player[] players = new PlayerUtils().Load();
+            for (int i = 0; i < n; i++) players[i].Locked = false;
+            new PlayerUtils().Save(players);
+            Restart();
+        }
+
+        public void Dispose()
+        {
+            string errors = string.Join("\n", Host.Errors);
+            if (Directory.Exists(data)) Directory.Delete(data, true);
+            Assert.True(errors == "", errors);
+        }
+    }
+}
