@@ -68,6 +68,27 @@ namespace Tests
             Restart();
         }
 
+        // Runs frames until the board has settled and input is back.
+        public void Settle()
+        {
+            for (int i = 0; i < 1800 && GameController.action.Doing != Valuables.Do.CLICK; i++) Host.Frame();
+            Assert.Equal(Valuables.Do.CLICK, GameController.action.Doing);
+        }
+
+        public static Jewel J(int x, int y)
+        {
+            return GribManager.manager.Jewels[x, y];
+        }
+
+        // The board as `show` prints it, top row first, one token a cell.
+        public string[] Board()
+        {
+            string[] lines = Run("show").Split('\n');
+            int first = Array.FindIndex(lines, l => l.StartsWith("items")) + 1;
+            int count = GribManager.manager.mapSizeY;
+            return lines.Skip(first).Take(count).Select(l => string.Join(" ", l.Split(' ', StringSplitOptions.RemoveEmptyEntries))).ToArray();
+        }
+
         public void Dispose()
         {
             string errors = string.Join("\n", Host.Errors);
