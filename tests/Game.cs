@@ -68,10 +68,14 @@ namespace Tests
             Restart();
         }
 
-        // Runs frames until the board has settled and input is back.
+        // Runs frames until the board has settled and input has stayed back for ten frames.
         public void Settle()
         {
-            for (int i = 0; i < 1800 && GameController.action.Doing != Valuables.Do.CLICK; i++) Host.Frame();
+            for (int i = 0, still = 0; i < 1800 && still < 10; i++)
+            {
+                Host.Frame();
+                still = GameController.action.Doing == Valuables.Do.CLICK ? still + 1 : 0;
+            }
             Assert.Equal(Valuables.Do.CLICK, GameController.action.Doing);
         }
 

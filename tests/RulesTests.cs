@@ -1,5 +1,5 @@
 // The rules the jobs rest on: line finding, the swap's exclusion of the partner's cell, drops
-// over holes.
+// over holes, birds at the edge and over holes, and the tornados' turn.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -63,6 +63,49 @@ namespace Tests
             Assert.NotNull(J(1, 6));
             Assert.Equal(new Vector3(0.59f, 5 * 0.59f, 0), J(1, 5).transform.localPosition);
             Assert.DoesNotContain(game.Board(), row => row.Contains('_'));
+        }
+
+        [Fact]
+        public void BirdsCryAtTheBottomEdgeAndAboveAHoleThenEscape()
+        {
+            using Game game = new Game();
+            game.Unlock(4);
+            game.Play(4);
+            // Level 4: (1,5) sits above a hole, (3,0) on the bottom row, (3,3) above a jewel.
+            J(1, 5).SetBird(Valuables.Bird.Normal);
+            J(3, 0).SetBird(Valuables.Bird.Normal);
+            J(3, 3).SetBird(Valuables.Bird.Normal);
+            Jewel overHole = J(1, 5);
+            GribManager.manager.BirdMove();
+            Assert.Equal((int)Valuables.Bird.Cry, J(1, 5).birdType);
+            Assert.Equal((int)Valuables.Bird.Cry, J(3, 0).birdType);
+            Assert.True(J(3, 2).HasBird() && !J(3, 3).HasBird());
+            Assert.True(J(5, 5).HasBird() && !J(5, 6).HasBird());
+            GribManager.manager.BirdMove();
+            Assert.Equal((int)Valuables.Bird.EndLife, overHole.birdType);
+            Assert.Null(J(1, 5));
+            Assert.Null(J(3, 0));
+            Assert.Contains("lives 1", game.Run("wait 1.5", "show"));
+        }
+
+        [Fact]
+        public void TornadosTurnTheirFourOrEightPiecesOneCell()
+        {
+            using Game game = new Game();
+            game.Unlock(6);
+            game.Play(5);
+            // The 't' at (3,5) turns the 2 x 2 it tops on the left.
+            Jewel[] square = { J(3, 5), J(4, 5), J(4, 4), J(3, 4) };
+            GameController.action.ExeAllTornado();
+            Assert.Equal(square, new[] { J(4, 5), J(4, 4), J(3, 4), J(3, 5) });
+
+            game.Restart();
+            game.Play(6);
+            // The 'T' at (1,7) turns the ring of the 3 x 3 it tops on the left.
+            int[,] ring = { { 1, 7 }, { 2, 7 }, { 3, 7 }, { 3, 6 }, { 3, 5 }, { 2, 5 }, { 1, 5 }, { 1, 6 } };
+            Jewel[] pieces = Enumerable.Range(0, 8).Select(i => J(ring[i, 0], ring[i, 1])).ToArray();
+            GameController.action.ExeAllTornado();
+            Assert.Equal(pieces, Enumerable.Range(0, 8).Select(i => J(ring[(i + 1) % 8, 0], ring[(i + 1) % 8, 1])));
         }
     }
 }
