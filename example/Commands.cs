@@ -31,7 +31,9 @@ namespace Example
                     Drag(Cell(Number(word[1]), Number(word[2])), Cell(Number(word[3]), Number(word[4])));
                     break;
                 case "item":
-                    Item((int)Number(word[1]), Number(word[2]), Number(word[3]));
+                    HoldItem((int)Number(word[1]), Number(word[2]), Number(word[3]));
+                    Host.Release();
+                    Host.Frame();
                     break;
                 case "key":
                     Host.Key(KeyCode.Escape);
@@ -85,24 +87,29 @@ namespace Example
             Host.Frame();
         }
 
-        static void Drag(Vector2 from, Vector2 to)
+        static void Hold(Vector2 from, Vector2 to)
         {
             Host.Press(from);
             Host.Frame();
             Host.Move(to);
             Host.Frame();
+        }
+
+        static void Drag(Vector2 from, Vector2 to)
+        {
+            Hold(from, to);
             Host.Release();
             Host.Frame();
         }
 
-        // Drags from item slot N so that the item's point (the hammer's head, or just above the
-        // finger) lands on cell (C, R).
-        static void Item(int slot, float c, float r)
+        // Presses on item slot N and drags it, still held, so that the item's point (the hammer's
+        // head, or just above the finger) is over cell (C, R).
+        public static void HoldItem(int slot, float c, float r)
         {
             GameItem item = GameController.action.ItemColliders[slot];
             Vector3 aim = item.Type == Valuables.Item.HAMMER ? new Vector3(0.56f, -0.279f, 0) : new Vector3(0, -0.32f, 0);
             Vector3 cell = GribManager.manager.Parent[(int)Valuables.Parent.Bg].position + new Vector3(c * 0.59f, r * 0.59f, 0);
-            Drag(Screen(item.transform.position), Screen(cell + aim));
+            Hold(Screen(item.transform.position), Screen(cell + aim));
         }
 
         // A UI button: a public method of the active component of that type, or of the active
