@@ -196,7 +196,7 @@ public class GameController : MonoBehaviour
             // The bottom bar stays clickable unless a buy panel is open. Escape therefore either
             // acts on the game state or, with a panel open, closes all buy panels and re-enables
             // the bar.
-            if (isClickableBottomBar == false)
+            if (isClickableBottomBar)
             {
                 switch (gameState)
                 {

@@ -9,20 +9,6 @@ namespace Tests
 {
     public class BirdTests
     {
-        // A bird crying on the bottom row escapes at the next step.
-        static string Escape(Game game, int column)
-        {
-            J(column, 0).SetBird(Valuables.Bird.Cry);
-            string shown = game.Run("hint", "wait 3", "show");
-            if (GameController.action.gameState == Valuables.GameState.PLAYING) game.Settle();
-            return shown;
-        }
-
-        static string Lose(Game game)
-        {
-            return Escape(game, 5) + Escape(game, 6) + Escape(game, 7);
-        }
-
         static int Items()
         {
             return Valuables.KEYITEM.Sum(key => PlayerPrefs.GetInt(key, 0));
@@ -59,8 +45,8 @@ namespace Tests
             Assert.Contains("lives 2", game.Run("hint", "wait 2", "show"));
             Assert.False(EffectManager.manager.Hearts[2].activeSelf);
             game.Settle();
-            Escape(game, 0);
-            string shown = Escape(game, 7);
+            game.Escape(0);
+            string shown = game.Escape(7);
             Assert.Contains("state LOSE", shown);
             Assert.Contains("lives 0", shown);
             Assert.Contains("panels GameOverUI", shown);
@@ -112,9 +98,7 @@ namespace Tests
             game.Unlock(5);
             game.Play(5);
             PlayerPrefs.SetInt("AdCount", 5);
-            GameController.action.Target = 9;
-            game.Run("press UnityAdsScript.showRewardAd 1", "press PopUp.CloseButton");
-            Assert.Contains("panels WinTitle\n", game.Run("item 1 1 8", "wait 1.5", "show"));
+            Assert.Contains("panels WinTitle\n", game.RescueLastBird());
             int items = Items();
             string shown = game.Run("wait 30", "show");
             int score = GameController.action.Score;
@@ -141,15 +125,15 @@ namespace Tests
             game.Unlock(5);
             game.Play(5);
             PlayerPrefs.SetInt("AdCount", 2);
-            string shown = Lose(game);
+            string shown = game.Lose();
             Assert.Contains("Ad stand-in: interstitial of the first kind", shown);
             Assert.DoesNotContain("second kind", shown);
             game.Run("press GPButtonController.Restart", "wait 1", "touch 240 800", "wait 2");
-            shown = Lose(game);
+            shown = game.Lose();
             Assert.Contains("Ad stand-in: interstitial of the second kind", shown);
             Assert.DoesNotContain("first kind", shown);
             game.Run("press GPButtonController.Restart", "wait 1", "touch 240 800", "wait 2");
-            Assert.DoesNotContain("Ad stand-in: interstitial", Lose(game));
+            Assert.DoesNotContain("Ad stand-in: interstitial", game.Lose());
         }
     }
 }

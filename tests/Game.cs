@@ -79,6 +79,29 @@ namespace Tests
             Assert.Equal(Valuables.Do.CLICK, GameController.action.Doing);
         }
 
+        // A bird crying on the bottom row escapes at the next step.
+        public string Escape(int column)
+        {
+            J(column, 0).SetBird(Valuables.Bird.Cry);
+            string shown = Run("hint", "wait 3", "show");
+            if (GameController.action.gameState == Valuables.GameState.PLAYING) Settle();
+            return shown;
+        }
+
+        // Three birds escape, one a step: the game is over once.
+        public string Lose()
+        {
+            return Escape(5) + Escape(6) + Escape(7);
+        }
+
+        // The last bird rescued by a hammer from a rewarded video: the win begins.
+        public string RescueLastBird()
+        {
+            GameController.action.Target = Valuables.GAMETARGET - 1;
+            Jewel bird = GribManager.manager.Jewels.Cast<Jewel>().First(j => j != null && j.HasBird());
+            return Run("press UnityAdsScript.showRewardAd 1", "press PopUp.CloseButton", "item 1 " + bird.JewelPosition.x + " " + bird.JewelPosition.y, "wait 1.5", "show");
+        }
+
         public static Jewel J(int x, int y)
         {
             return GribManager.manager.Jewels[x, y];
