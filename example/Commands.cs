@@ -35,7 +35,7 @@ namespace Example
                     Host.Release();
                     Host.Frame();
                     break;
-                case "key":
+                case "key" when word[1] == "escape":
                     Host.Key(KeyCode.Escape);
                     Host.Frame();
                     break;

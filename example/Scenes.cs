@@ -26,11 +26,11 @@ namespace Example
             Host.Register(Valuables.SCENE_PLAY, Play);
         }
 
-        static GameObject Obj(string name, Transform parent = null, bool active = true, float x = 0, float y = 0, float z = 0)
+        static GameObject Obj(string name, Transform parent = null, bool active = true, float x = 0, float y = 0)
         {
             GameObject go = new GameObject(name);
             go.transform.SetParent(parent, false);
-            go.transform.localPosition = new Vector3(x, y, z);
+            go.transform.localPosition = new Vector3(x, y, 0);
             go.SetActive(active);
             return go;
         }
@@ -43,6 +43,7 @@ namespace Example
         static GameObject Panel(string name, Transform parent = null, bool active = false)
         {
             GameObject go = Obj(name, parent, active);
+            Panels.RemoveAll(panel => panel == null);
             Panels.Add(go);
             return go;
         }

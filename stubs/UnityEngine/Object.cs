@@ -205,7 +205,7 @@ namespace UnityEngine
     }
 
     // Nothing rotates: a position is the parent's position plus the parent's scale times the local one.
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -217,8 +217,6 @@ namespace UnityEngine
             get { return parentField; }
             set { SetParent(value); }
         }
-
-        public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index)
         {
@@ -253,11 +251,6 @@ namespace UnityEngine
         public Vector3 lossyScale
         {
             get { return parentField is null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
     }
 

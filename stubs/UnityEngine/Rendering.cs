@@ -36,11 +36,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture?.name };
+            return new Sprite { texture = texture, name = texture?.name };
         }
     }
 
@@ -74,7 +73,6 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public RuntimeAnimatorController runtimeAnimatorController;
         public string playing;
 
         public void Play(string stateName)
@@ -166,11 +164,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot)
         {
             lastOneShot = oneShot;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get { return 1f / 60f * timeScale; } }
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Screen
@@ -59,14 +58,12 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
     public static class Application
     {
         public static string persistentDataPath { get { return Host.DataPath; } }
-        public static string loadedLevelName { get { return Engine.sceneName; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void LoadLevel(string name)
@@ -152,7 +149,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -313,13 +309,11 @@ namespace UnityEngine
     // before the constructor returns, so a coroutine that yields it goes on in the next frame.
     public class WWW
     {
-        public readonly string url;
         public readonly byte[] bytes;
         public readonly string error;
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
