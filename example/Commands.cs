@@ -74,9 +74,14 @@ namespace Example
             return Camera.main.WorldToScreenPoint(world);
         }
 
+        static Vector3 World(float c, float r)
+        {
+            return GribManager.manager.Parent[(int)Valuables.Parent.Bg].position + new Vector3(c * 0.59f, r * 0.59f, 0);
+        }
+
         static Vector2 Cell(float c, float r)
         {
-            return Screen(GribManager.manager.Parent[(int)Valuables.Parent.Bg].position + new Vector3(c * 0.59f, r * 0.59f, 0));
+            return Screen(World(c, r));
         }
 
         static void Touch(Vector2 point)
@@ -108,8 +113,7 @@ namespace Example
         {
             GameItem item = GameController.action.ItemColliders[slot];
             Vector3 aim = item.Type == Valuables.Item.HAMMER ? new Vector3(0.56f, -0.279f, 0) : new Vector3(0, -0.32f, 0);
-            Vector3 cell = GribManager.manager.Parent[(int)Valuables.Parent.Bg].position + new Vector3(c * 0.59f, r * 0.59f, 0);
-            Hold(Screen(item.transform.position), Screen(cell + aim));
+            Hold(Screen(item.transform.position), Screen(World(c, r) + aim));
         }
 
         // A UI button: a public method of the active component of that type, or of the active

@@ -5,8 +5,6 @@ namespace Tests
 {
     public class ButtonTests
     {
-        static readonly string[] Begin = { "wait 1", "touch 240 800", "wait 2" };
-
         [Fact]
         public void PauseResumeRestartHomeNextLevelAndTheBackKey()
         {
@@ -31,24 +29,24 @@ namespace Tests
             game.Settle();
             shown = game.Run("press GPButtonController.Pause", "wait 0.5", "press GPButtonController.Restart", "wait 0.5", "show");
             Assert.Contains("scene Play\nstate PREPARE, doing NULL, score 0, birds 0/10, lives 3, steps 0", shown);
-            game.Run(Begin);
+            game.Run(Game.Begin);
             shown = game.Run("press GPButtonController.Pause", "wait 0.5", "press GPButtonController.Home", "wait 0.5", "show");
             Assert.Contains("scene SelectMap", shown);
 
             game.Run("press CameraMovement.LevelClick 5");
-            game.Run(Begin);
+            game.Run(Game.Begin);
             game.Lose();
             Assert.Contains("scene Play\nstate PREPARE", game.Run("press GPButtonController.Restart", "wait 0.5", "show"));
-            game.Run(Begin);
+            game.Run(Game.Begin);
             game.Lose();
             Assert.Contains("scene SelectMap", game.Run("key escape", "wait 0.5", "show"));
 
             game.Run("press CameraMovement.LevelClick 5");
-            game.Run(Begin);
+            game.Run(Game.Begin);
             game.RescueLastBird();
             game.Run("wait 30");
             Assert.Contains("scene Play\nstate PREPARE", game.Run("press GPButtonController.Restart", "wait 0.5", "show"));
-            game.Run(Begin);
+            game.Run(Game.Begin);
             game.RescueLastBird();
             // Only the preload scene hands the next level to play.
             Assert.Contains("scene Play\nstate PREPARE", game.Run("wait 30", "press GPButtonController.NextLevel", "wait 0.6", "show"));

@@ -52,10 +52,13 @@ namespace Tests
             return Host.Objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
         }
 
-        // Home, the level map, the level, and a tap outside the intro's block.
+        // Once the intro board stands, a tap outside its block, and the jewels fall in.
+        public static readonly string[] Begin = { "wait 1", "touch 240 800", "wait 2" };
+
+        // Home, the level map, the level, and the intro.
         public string Play(int level)
         {
-            return Run("wait 4", "press Home.PlayClick", "press CameraMovement.LevelClick " + level, "wait 1", "touch 240 800", "wait 2");
+            return Run("wait 4", "press Home.PlayClick", "press CameraMovement.LevelClick " + level) + Run(Begin);
         }
 
         // Levels 1 to n open, as won levels leave them.
