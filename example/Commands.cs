@@ -92,9 +92,11 @@ namespace Example
             Host.Frame();
         }
 
+        // The finger rests a frame on its first point before it slides, as on a touch screen.
         static void Hold(Vector2 from, Vector2 to)
         {
             Host.Press(from);
+            Host.Frame();
             Host.Frame();
             Host.Move(to);
             Host.Frame();

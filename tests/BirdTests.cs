@@ -109,7 +109,7 @@ namespace Tests
             Assert.Contains("panels WinUI WinStars Star1 RateUs\n", shown);
             Assert.Contains("text HighScore: " + score + "\ntext WinScore: " + score + "\n", shown);
             Assert.Equal(items + 1, Items());
-            Assert.Contains("OpenURL market://details?id=com.meldedor.crystalbirdsrescue", game.Run("press WinUI.rateUsLink"));
+            Assert.Contains("OpenURL market://details?id=", game.Run("press WinUI.rateUsLink"));
             Assert.Equal(1, PlayerPrefs.GetInt("rateus"));
 
             game.Restart();

@@ -78,7 +78,8 @@ namespace Tests
             // After the line in row 3 goes, (1,4) and (2,4) fall beside the 4 at (0,3).
             J(1, 4).SetType(4, Valuables.JewelPower.NOPOWER);
             J(2, 4).SetType(4, Valuables.JewelPower.NOPOWER);
-            Assert.Contains("score 60, birds 0/10, lives 3, steps 1", game.Run("swap 2 2 2 3", "show"));
+            // A drag between cells that are not neighbours must not lose the next swap.
+            Assert.Contains("score 60, birds 0/10, lives 3, steps 1", game.Run("swap 0 0 3 0", "swap 2 2 2 3", "show"));
             Assert.Equal("4 _ _ _ 0 0", game.Board()[2]);
             game.Settle();
             Assert.True(GameController.action.Score >= 120);
