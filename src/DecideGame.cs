@@ -58,7 +58,7 @@ public class DecideGame : MonoBehaviour {
 		
 		for(int i=0;i<TextParser.instance.gameDataArray.Length;i++)
 		{
-			if(currentGameID != TextParser.instance.gameDataArray[i].game_id && TextParser.instance.gameDataArray[i].platform_android == "1")
+			if(TextParser.instance.gameDataArray[i] != null && currentGameID != TextParser.instance.gameDataArray[i].game_id && TextParser.instance.gameDataArray[i].platform_android == "1")
 			{
 				finalGames.Add(TextParser.instance.gameDataArray[i]);
 			}
@@ -83,7 +83,7 @@ public class DecideGame : MonoBehaviour {
 			PlayerPrefs.SetString("InHouseAdTime",DateTime.Now.ToString());
 		}
 		
-		if((lastAdCount++) > finalGames.Count)
+		if((++lastAdCount) >= finalGames.Count)
 			lastAdCount = 0;
 		
 		PlayerPrefs.SetInt("LastInHouseAdCount",lastAdCount);
@@ -141,9 +141,11 @@ public class DecideGame : MonoBehaviour {
 		
 		if(www.error == null)
 		{		
-			SaveFile(www.texture,fileSaveName);
+			Texture2D texture = www.texture;
 			
-			Destroy(www.texture);
+			SaveFile(texture,fileSaveName);
+			
+			Destroy(texture);
 		}
 	}
 	

@@ -105,4 +105,13 @@ public class FullBanner_UnityUI : MonoBehaviour {
 
 		Destroy(transform.parent.gameObject);
 	}
+
+	void OnDestroy() {
+
+		if(tex)
+		{
+			Destroy(_uiTexture.sprite);
+			Destroy(tex);
+		}
+	}
 }

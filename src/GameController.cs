@@ -415,7 +415,7 @@ public class GameController : MonoBehaviour
         // Stops the previous preview when the pointer moves to another cell. A running replay
         // would otherwise keep animating cells that CellCancelEffect has already cleared.
         StopCoroutine("IECellEffectRocket");
-        StartCoroutine(IECellEffectRocket(pos));
+        StartCoroutine("IECellEffectRocket", pos);
     }
 
     /// <summary>

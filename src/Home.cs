@@ -98,6 +98,7 @@ public class Home : UnityEngine.MonoBehaviour {
     }
     public void SettingClick() {
         this.State = Home.HomeState.SETTING;
+        this.StopCoroutine("DisableSetting");
         this.Setting.SetActive(true);
         this.Setting.transform.GetChild(0).GetComponent<UnityEngine.Animation>().Play("settingOn");
     }
@@ -106,7 +107,7 @@ public class Home : UnityEngine.MonoBehaviour {
         this.Setting.transform.GetChild(0).GetComponent<UnityEngine.Animation>().Play("settingOff");
         this.StopCoroutine("DisableSetting");
         // Hides the panel one second later, leaving time for the settingOff animation to play.
-        this.StartCoroutine(this.DisableSetting());
+        this.StartCoroutine("DisableSetting");
     }
     private System.Collections.IEnumerator DisableSetting() {
         yield return new UnityEngine.WaitForSeconds(1f);

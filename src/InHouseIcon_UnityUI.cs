@@ -37,6 +37,12 @@ public class InHouseIcon_UnityUI : MonoBehaviour {
 				
 				byte[] fileData = File.ReadAllBytes(finalFileName);
 				
+				if(tex)
+				{
+					Destroy(_uiTexture.sprite);
+					Destroy(tex);
+				}
+				
 				tex = new Texture2D(2, 2);
 				
 				tex.LoadImage(fileData);

@@ -48,7 +48,7 @@ public class TextParser: MonoBehaviour {
 					temp.game_id = (string)gamesDictionary["game_id"];
 				}else
 				{
-					return;
+					continue;
 				}
 				if(gamesDictionary.Contains("name"))
 				{

@@ -13,6 +13,7 @@ namespace UnityEngine
         internal class Routine
         {
             internal MonoBehaviour owner;
+            internal string name;
             internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             internal object wait;
             internal int readyFrame;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -289,9 +290,20 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        // Unity stops by name only the coroutines started by name; the scripts start none that way.
+        // Starts the named method (with at most one argument) as a coroutine, which StopCoroutine
+        // can then stop by name.
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
+            if (c != null) c.routine.name = methodName;
+            return c;
+        }
+
+        // Unity stops by name only the coroutines started by name.
         public void StopCoroutine(string methodName)
         {
+            Engine.routines.ForEach(r => r.done |= r.owner == this && r.name == methodName);
         }
 
         public void Invoke(string methodName, float time)
