@@ -2,6 +2,7 @@
 // components and the references the inspector sets. Sprites, sounds and clips are blank
 // placeholders.
 using System.Collections.Generic;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,6 +15,8 @@ namespace Example
         public static bool ClearPreferences;
         // DecideGame's inspector field: this game's id in the cross-promotion list.
         public const string OwnGameId = "7";
+        // UnityAdsScript's inspector fields: the ad service's game id for each store.
+        public const string AndroidAdsGameId = "1000001", IosAdsGameId = "1000002";
         public static readonly List<GameObject> Panels = new List<GameObject>();
 
         public static void Register()
@@ -301,7 +304,9 @@ namespace Example
             help.PanelSprites = Blanks("tutorial", 10);
             Panel("HowToPlay", null, true).AddComponent<HowToPlay>();
 
-            Add<UnityAdsScript>("UnityAds");
+            UnityAdsScript ads = Add<UnityAdsScript>("UnityAds");
+            typeof(UnityAdsScript).GetField("androidGameId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, AndroidAdsGameId);
+            typeof(UnityAdsScript).GetField("iosGameId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, IosAdsGameId);
             PopUp popUp = Add<PopUp>("PopUp");
             Panels.Add(popUp.gameObject);
             popUp.coins = Panel("PopUpCoins", popUp.transform);

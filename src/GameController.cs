@@ -1498,7 +1498,7 @@ public class GameController : MonoBehaviour
                 {
                     Doing = Valuables.Do.CLICK;
                 }
-                else if (Virus.VirusLifeDecrease())
+                else
                 {
                     Virus.VirusJump();
                 }

@@ -175,13 +175,13 @@ public class Help : MonoBehaviour
 
 
     /// <summary>
-    /// This runs after time has advanced. The object is kept while level+time is 2 to 4, 12 to 14,
-    /// 21 or 41. Level 1 goes through 21 and 41, then reaches 61 and is destroyed; level 2 goes to
-    /// 12, then 22.
+    /// This runs after time has advanced, or after a paused close that left it. The object is kept
+    /// while level+time is 1 to 4, 12 to 14, 21 or 41. Level 1 goes through 21 and 41, then
+    /// reaches 61 and is destroyed; level 2 goes to 12, then 22.
     /// </summary>
     private bool isDestroy(int level)
     {
-        if ((level + time < 5 && level + time > 1) ||
+        if ((level + time < 5 && level + time > 0) ||
             (level + time > 11 && level + time < 15) || 
             level + time == 21 || level + time == 41)
         {

@@ -28,7 +28,11 @@ public class UnityAdsScript : MonoBehaviour
     void Start()
     {
         string gameId = null;
-        gameId = "YOUR_UNITY_ADS_GAME_ID";
+#if UNITY_IOS
+        gameId = iosGameId;
+#else
+        gameId = androidGameId;
+#endif
         Advertisement.Initialize(gameId);
     }
 

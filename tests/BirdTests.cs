@@ -68,7 +68,7 @@ namespace Tests
 
             game.Restart();
             game.Play(6);
-            game.Run("press UnityAdsScript.showRewardAd 1", "press UnityAdsScript.showRewardAd 1", "press PopUp.CloseButton");
+            game.Run("press UnityAdsScript.showRewardAd 1", "press UnityAdsScript.showRewardAd 1", "press UnityAdsScript.showRewardAd 1", "press PopUp.CloseButton");
             Jewel virus = GameController.action.Virus;
             game.Run("item 1 5 3", "wait 0.4");
             Vector2 at = virus.JewelPosition;
@@ -83,6 +83,11 @@ namespace Tests
             Cell next = frozen.First(c => c.CellPosition != at);
             game.Run("item 2 " + next.CellPosition.x + " " + next.CellPosition.y, "wait 0.2");
             Assert.Equal(0, next.CellEffectType);
+            game.Settle();
+            // Each hammer takes one of its three lives: the second leaves it, the third kills it.
+            at = virus.JewelPosition;
+            game.Run("item 1 " + at.x + " " + at.y, "wait 0.4");
+            Assert.False(virus.isDestroy);
             game.Settle();
             at = virus.JewelPosition;
             game.Run("item 1 " + at.x + " " + at.y, "wait 0.4");

@@ -165,6 +165,8 @@ namespace Tests
             Assert.Equal(-6f, GribManager.manager.Cells[1 + 3 * 8].transform.localPosition.z, 3);
             Assert.Equal(0f, J(0, 0).transform.localPosition.z, 3);
             Assert.DoesNotContain("HowToPlay", game.Run("press HowToPlay.ClickHowToPlay", "show"));
+            // A pause closes the first step and the resume shows it again.
+            Assert.Contains("tutorial tutorial0\n", game.Run("press GPButtonController.Pause", "wait 0.5", "press GPButtonController.Resume", "wait 0.5", "show"));
             game.Run("hint");
             game.Settle();
             Assert.Contains("tutorial tutorial8\n", game.Run("show"));

@@ -59,6 +59,8 @@ namespace Tests
         {
             using Game game = new Game();
             game.Play(1);
+            // The Android player starts the ad service with its own configured id.
+            Assert.Equal(Example.Scenes.AndroidAdsGameId, UnityEngine.Advertisements.Advertisement.gameId);
             string shown = game.Run("press UnityAdsScript.showRewardAd 0", "show");
             Assert.Contains("coins 10", shown);
             Assert.Contains("text Coins: 10\n", shown);
