@@ -43,7 +43,7 @@ namespace Example
                     Press(word[1], word.Length > 2 ? word[2] : null);
                     break;
                 case "hint":
-                    Jewel[] pair = Supporter.sp != null ? Supporter.sp.jewelAvaiable : new Jewel[2];
+                    Jewel[] pair = Supporter.sp != null ? Supporter.sp.jewelAvailable : new Jewel[2];
                     if (pair[0] != null && pair[1] != null)
                     {
                         Drag(Cell(pair[0].JewelPosition.x, pair[0].JewelPosition.y), Cell(pair[1].JewelPosition.x, pair[1].JewelPosition.y));
@@ -187,7 +187,7 @@ namespace Example
                 Host.Out.WriteLine("items superbird " + game.ItemColliders[0].Amount + ", hammer " + game.ItemColliders[1].Amount + ", bomb " + game.ItemColliders[2].Amount
                     + ", spiral " + game.ItemColliders[3].Amount + ", rocket " + game.ItemColliders[4].Amount);
                 Board();
-                Jewel[] pair = Supporter.sp.jewelAvaiable;
+                Jewel[] pair = Supporter.sp.jewelAvailable;
                 if (Supporter.sp.ObjRender[0].activeSelf && pair[0] != null && pair[1] != null)
                 {
                     Host.Out.WriteLine("hint " + pair[0].JewelPosition.x + " " + pair[0].JewelPosition.y + " " + pair[1].JewelPosition.x + " " + pair[1].JewelPosition.y);

@@ -39,7 +39,7 @@ public class Cell : MonoBehaviour
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -6f);
     }
 
-    public void Disablehelp()
+    public void DisableHelp()
     {
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0.1f);
     }

@@ -22,7 +22,7 @@ public class GPButtonController : MonoBehaviour {
 	public void Pause(){
 		if (GameController.action.isClickableBottomBar && (GameController.action.gameState==Valuables.GameState.PLAYING)) {
 			if (Help.help != null) {
-				Help.help.DiableHelp(true);
+				Help.help.DisableHelp(true);
 				Supporter.sp.DisableSP ();
 			}
 			PauseUI.gameObject.SetActive (true);
@@ -33,7 +33,7 @@ public class GPButtonController : MonoBehaviour {
 	}
 	public void PauseToPurchase(){
 		if (Help.help != null) {
-			Help.help.DiableHelp(true);
+			Help.help.DisableHelp(true);
 			Supporter.sp.DisableSP ();
 		}
 		PauseUI.gameObject.SetActive (true);

@@ -504,7 +504,7 @@ public class GameController : MonoBehaviour
     {
         if (Help.help != null)
         {
-            Help.help.DiableHelp(false);
+            Help.help.DisableHelp(false);
         }
         if (jewel1.JewelPower != Valuables.JewelPower.MAGIC && jewel2.JewelPower != Valuables.JewelPower.MAGIC)
         {
@@ -669,7 +669,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            DestroyNomal(list);
+            DestroyNormal(list);
         }
 
         JewelPowerSpawn(list.Count, regpos, list[list.Count - 1].JewelType, isMagic);
@@ -695,7 +695,7 @@ public class GameController : MonoBehaviour
 
     }
 
-    void DestroyNomal(List<Jewel> list)
+    void DestroyNormal(List<Jewel> list)
     {
         for (int i = 0; i < list.Count; i++)
         {
@@ -1660,7 +1660,7 @@ public class GameController : MonoBehaviour
             Help.help.HelpStart();
             if (gameState == Valuables.GameState.PAUSE)
             {
-                Help.help.DiableHelp(true);
+                Help.help.DisableHelp(true);
                 Supporter.sp.DisableSP();
             }
         }
@@ -1690,7 +1690,7 @@ public class GameController : MonoBehaviour
         TornadoPiece(x + 1, y, 2);
 
         if (center != null)
-            center.TorndoMoving((int)Valuables.PieceLocation.Center);
+            center.TornadoMoving((int)Valuables.PieceLocation.Center);
     }
     void TornadoExesize8(int x, int y)
     {
@@ -1706,14 +1706,14 @@ public class GameController : MonoBehaviour
         TornadoPiece(x + 1, y, 3);
 
         if (center != null)
-            center.TorndoMoving((int)Valuables.PieceLocation.Center);
+            center.TornadoMoving((int)Valuables.PieceLocation.Center);
     }
 
     void TornadoPiece(int x, int y, int axis)
     {
         if (GribManager.manager.Jewels[x, y] != null && !GribManager.manager.Jewels[x, y].isDestroy)
         {
-            GribManager.manager.Jewels[x, y].TorndoMoving(axis);
+            GribManager.manager.Jewels[x, y].TornadoMoving(axis);
         }
     }
 

@@ -1,7 +1,7 @@
 /*
  * Runs the guided tutorial for levels 1 to 4: each step shows one panel sprite and highlights a
  * fixed set of grid cells. HelpStart picks the step from the level plus the time counter, lights
- * those cells and hands the last two positions to Supporter as the hinted swap. DiableHelp clears
+ * those cells and hands the last two positions to Supporter as the hinted swap. DisableHelp clears
  * the highlights, advances time unless paused, and destroys the object once no further step
  * follows. On level 5 and above, HelpStart destroys the object at once.
  */
@@ -80,8 +80,8 @@ public class Help : MonoBehaviour
             EnableHelp(listPos);
             // The last entry goes to slot 0 and the second last to slot 1, so Supporter's markers
             // land on the tutorial's swap pair.
-            Supporter.sp.jewelAvaiable[0] = GribManager.manager.Jewels[(int)listPos[listPos.Length - 1].x, (int)listPos[listPos.Length - 1].y];
-            Supporter.sp.jewelAvaiable[1] = GribManager.manager.Jewels[(int)listPos[listPos.Length - 2].x, (int)listPos[listPos.Length - 2].y];
+            Supporter.sp.jewelAvailable[0] = GribManager.manager.Jewels[(int)listPos[listPos.Length - 1].x, (int)listPos[listPos.Length - 1].y];
+            Supporter.sp.jewelAvailable[1] = GribManager.manager.Jewels[(int)listPos[listPos.Length - 2].x, (int)listPos[listPos.Length - 2].y];
             Supporter.sp.ShowSPHelp();
 
         }
@@ -93,7 +93,7 @@ public class Help : MonoBehaviour
     }
 
 
-    public void DiableHelp(bool isPause = false)
+    public void DisableHelp(bool isPause = false)
     {
         transform.GetChild(0).gameObject.SetActive(false);
         // A paused close leaves time unchanged, so the next HelpStart shows the same step again.
@@ -116,7 +116,7 @@ public class Help : MonoBehaviour
                 GribManager.manager.Jewels[(int)listPos[i].x, (int)listPos[i].y].DisableHelp();
             }
             // The cell index x + y * 8 assumes rows of eight cells.
-            GribManager.manager.Cells[(int)(listPos[i].x + listPos[i].y * 8)].Disablehelp();
+            GribManager.manager.Cells[(int)(listPos[i].x + listPos[i].y * 8)].DisableHelp();
         }
         gameObject.GetComponent<SpriteRenderer>().enabled = false;
         Panel.gameObject.SetActive(false);

@@ -163,7 +163,7 @@ public class Jewel : MonoBehaviour
         GribManager.manager.Jewels[(int)JewelPosition.x, (int)JewelPosition.y] = null;
     }
 
-    public void TorndoMoving(int axis)
+    public void TornadoMoving(int axis)
     {
         int x = (int)JewelPosition.x;
         int y = (int)JewelPosition.y;

@@ -11,20 +11,20 @@ public class MultiResolution : MonoBehaviour
     static float BASE_WIDTH = 480f;
     static float BASE_HEIGHT = 854f;
 
-    private Transform m_tranform;
+    private Transform m_transform;
     private float baseRatio;
     private float percentScale;
 
     // Use this for initialization
     void Start()
     {
-        m_tranform = transform;
+        m_transform = transform;
     }
 
     void setScale()
     {
         baseRatio = BASE_WIDTH / BASE_HEIGHT * Screen.height;
         percentScale = Screen.width / baseRatio;
-        m_tranform.localScale = new Vector3(m_tranform.localScale.x * percentScale, m_tranform.localScale.y, 1);
+        m_transform.localScale = new Vector3(m_transform.localScale.x * percentScale, m_transform.localScale.y, 1);
     }
 }

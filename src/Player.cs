@@ -5,7 +5,7 @@ public class Player
 {
     public int Level;
     public int Stars;
-    public int HightScore;
+    public int HighScore;
     public bool Locked;
     public int Background;
 }

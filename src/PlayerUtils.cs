@@ -19,7 +19,7 @@ public class PlayerUtils
             {
                 string[] v = saved[i].Split(',');
                 players[i].Stars = int.Parse(v[0]);
-                players[i].HightScore = int.Parse(v[1]);
+                players[i].HighScore = int.Parse(v[1]);
                 players[i].Locked = v[2] == "1";
                 players[i].Background = int.Parse(v[3]);
             }
@@ -32,7 +32,7 @@ public class PlayerUtils
         string[] entries = new string[players.Length];
         for (int i = 0; i < players.Length; i++)
         {
-            entries[i] = players[i].Stars + "," + players[i].HightScore + "," + (players[i].Locked ? 1 : 0) + "," + players[i].Background;
+            entries[i] = players[i].Stars + "," + players[i].HighScore + "," + (players[i].Locked ? 1 : 0) + "," + players[i].Background;
         }
         PlayerPrefs.SetString(KEY, string.Join(";", entries));
         PlayerPrefs.Save();

@@ -58,7 +58,7 @@ public class SoundController : MonoBehaviour
         audiosource.PlayOneShot(hammer);
     }
 
-    public void Suggesttion()
+    public void Suggestion()
     {
         audiosource.PlayOneShot(suggestion);
     }

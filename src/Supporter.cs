@@ -1,7 +1,7 @@
 /*
  * Finds and displays a playable swap as a hint. A coroutine counts cd down while the game is
  * PLAYING. When cd expires, it scans for the first jewel whose neighbour swap makes a line of
- * three, caches the pair in jewelAvaiable and shows two markers over it; the suggestion sound
+ * three, caches the pair in jewelAvailable and shows two markers over it; the suggestion sound
  * plays at the next expiry. ismoremove records whether any move exists.
  */
 using System.Collections;
@@ -13,7 +13,7 @@ public class Supporter : MonoBehaviour
 
     public static Supporter sp;
     public bool ismoremove;
-    public Jewel[] jewelAvaiable;
+    public Jewel[] jewelAvailable;
     public GameObject[] ObjRender;
     /// <summary>
     /// Seconds left before the next hint, counted down only while PLAYING. reset(bool) restores it
@@ -33,7 +33,7 @@ public class Supporter : MonoBehaviour
     void Awake()
     {
         sp = this;
-        jewelAvaiable = new Jewel[2];
+        jewelAvailable = new Jewel[2];
     }
 
 
@@ -56,7 +56,7 @@ public class Supporter : MonoBehaviour
             {
                 if (GameController.action.gameState == Valuables.GameState.PLAYING)
                 {
-                    if (jewelAvaiable[0] == null)
+                    if (jewelAvailable[0] == null)
                     {
                         
                         GetSupport(true);
@@ -68,7 +68,7 @@ public class Supporter : MonoBehaviour
                         if (!isReset)
                         {
 
-                            SoundController.Sound.Suggesttion();
+                            SoundController.Sound.Suggestion();
                             Show();
                             isReset = true;
                         }
@@ -92,7 +92,7 @@ public class Supporter : MonoBehaviour
             if (GameController.action.gameState == Valuables.GameState.PLAYING && GameController.action.Doing == Valuables.Do.NULL)
             {
                 GetSupport(false);
-                GameController.action.RuleChecker(jewelAvaiable[0], jewelAvaiable[1]);
+                GameController.action.RuleChecker(jewelAvailable[0], jewelAvailable[1]);
 
             }
             else if (GameController.action.gameState == Valuables.GameState.LOSE || GameController.action.gameState == Valuables.GameState.LOSE)
@@ -116,7 +116,7 @@ public class Supporter : MonoBehaviour
     {
         if (GameController.action.gameState != Valuables.GameState.LOSE && GameController.action.gameState != Valuables.GameState.WIN)
         {
-            jewelAvaiable[0] = null; jewelAvaiable[1] = null;
+            jewelAvailable[0] = null; jewelAvailable[1] = null;
             for (int x = 0; x < GribManager.manager.mapSizeX; x++)
             {
                 for (int y = 0; y < GribManager.manager.mapSizeY; y++)
@@ -128,8 +128,8 @@ public class Supporter : MonoBehaviour
                         obj1 = MoveChecker(obj);
                         if (obj1 != null)
                         {
-                            jewelAvaiable[0] = obj;
-                            jewelAvaiable[1] = obj1;
+                            jewelAvailable[0] = obj;
+                            jewelAvailable[1] = obj1;
                             ismoremove = true;
                             if (show)
                             {
@@ -164,8 +164,8 @@ public class Supporter : MonoBehaviour
         {
             h = -6.2f;
         }
-        ObjRender[0].transform.localPosition = new Vector3(jewelAvaiable[0].transform.localPosition.x, jewelAvaiable[0].transform.localPosition.y, h);
-        ObjRender[1].transform.localPosition = new Vector3(jewelAvaiable[1].transform.localPosition.x, jewelAvaiable[1].transform.localPosition.y, h);
+        ObjRender[0].transform.localPosition = new Vector3(jewelAvailable[0].transform.localPosition.x, jewelAvailable[0].transform.localPosition.y, h);
+        ObjRender[1].transform.localPosition = new Vector3(jewelAvailable[1].transform.localPosition.x, jewelAvailable[1].transform.localPosition.y, h);
         ObjRender[0].SetActive(true);
         ObjRender[1].SetActive(true);
     }
@@ -274,8 +274,8 @@ public class Supporter : MonoBehaviour
     {
         if (isnull)
         {
-            jewelAvaiable[0] = null;
-            jewelAvaiable[1] = null;
+            jewelAvailable[0] = null;
+            jewelAvailable[1] = null;
         }
         cd = 5;
         DisableSP();

@@ -25,7 +25,7 @@ public class WinUI : MonoBehaviour
     void Start()
     {
         SetHiScore();
-        SetStart();
+        SetStars();
         SaveData();
     }
 
@@ -36,7 +36,7 @@ public class WinUI : MonoBehaviour
         Application.OpenURL("market://details?id=" + "com.meldedor.crystalbirdsrescue");
     }
 
-    private void SetStart()
+    private void SetStars()
     {
         // The thresholds scale with the level. On level 4, a score above 20000 gives 3 stars,
         // above 10000 gives 2, and anything else gives 1. The stored star count only ever rises.
@@ -117,11 +117,11 @@ public class WinUI : MonoBehaviour
 
     private void SetHiScore()
     {
-        if (GameController.action.Score > PLayerInfo.MapPlayer.HightScore)
+        if (GameController.action.Score > PLayerInfo.MapPlayer.HighScore)
         {
-            PLayerInfo.MapPlayer.HightScore = GameController.action.Score;
+            PLayerInfo.MapPlayer.HighScore = GameController.action.Score;
         }
-        UIText[0].text = PLayerInfo.MapPlayer.HightScore.ToString();
+        UIText[0].text = PLayerInfo.MapPlayer.HighScore.ToString();
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ namespace Tests
             Assert.All(frozen, c => Assert.Equal(1, c.CellEffectType));
             game.Settle();
             Supporter.sp.GetSupport(false);
-            Assert.All(Supporter.sp.jewelAvaiable, j => Assert.Equal(0, GribManager.manager.Cells[(int)(j.JewelPosition.x + j.JewelPosition.y * 8)].CellEffectType));
+            Assert.All(Supporter.sp.jewelAvailable, j => Assert.Equal(0, GribManager.manager.Cells[(int)(j.JewelPosition.x + j.JewelPosition.y * 8)].CellEffectType));
 
             Cell next = frozen.First(c => c.CellPosition != at);
             game.Run("item 2 " + next.CellPosition.x + " " + next.CellPosition.y, "wait 0.2");
@@ -120,7 +120,7 @@ namespace Tests
             game.Restart();
             Assert.Contains("unlocked levels 1 2 3 4 5 6\n", game.Run("wait 4", "press Home.PlayClick", "show"));
             Assert.Equal(1, DataLoader.MyData[4].Stars);
-            Assert.Equal(score, DataLoader.MyData[4].HightScore);
+            Assert.Equal(score, DataLoader.MyData[4].HighScore);
         }
 
         [Fact]
