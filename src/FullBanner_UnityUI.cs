@@ -7,7 +7,7 @@ public class FullBanner_UnityUI : MonoBehaviour {
 
 	string gameURL;
 
-	Image _uiTexture;
+	Image _uiImage;
 	Texture2D tex;
 
  	public GameObject BGObject;
@@ -31,9 +31,9 @@ public class FullBanner_UnityUI : MonoBehaviour {
 		if(DecideGame.instance && DecideGame.instance.finalGames.Count>0)
 		{
 			
-			if(!_uiTexture)
+			if(!_uiImage)
 			{
-				_uiTexture = (Image)GetComponent(typeof(Image));
+				_uiImage = (Image)GetComponent(typeof(Image));
 			}
 			
 			string finalFileName = string.Empty;
@@ -41,7 +41,7 @@ public class FullBanner_UnityUI : MonoBehaviour {
 			if(DecideGame.instance.isLandscape)
 			{
                 
-				_uiTexture.rectTransform.sizeDelta = new Vector2(547.0f,308.0f);
+				_uiImage.rectTransform.sizeDelta = new Vector2(547.0f,308.0f);
                 closeButtonObject.transform.localPosition = new Vector3(275.0f,155.0f,0.0f);
 				
 				finalFileName = Application.persistentDataPath+"/InHouse/BannerImage.png";
@@ -50,7 +50,7 @@ public class FullBanner_UnityUI : MonoBehaviour {
 			{
                 
 
-                _uiTexture.rectTransform.sizeDelta = new Vector2(366.0f,650.0f);
+                _uiImage.rectTransform.sizeDelta = new Vector2(366.0f,650.0f);
                 closeButtonObject.transform.localPosition = new Vector3(183.0f,325.0f,0.0f);
 
                 finalFileName = Application.persistentDataPath+"/InHouse/PotraitImage.png";
@@ -66,7 +66,7 @@ public class FullBanner_UnityUI : MonoBehaviour {
 					
                     tex.LoadImage(fileData);
 
-                    _uiTexture.enabled = true;
+                    _uiImage.enabled = true;
 				
                     closeButtonObject.SetActive(true);
 					
@@ -74,7 +74,7 @@ public class FullBanner_UnityUI : MonoBehaviour {
 					
                    
 					
-                    _uiTexture.sprite = Sprite.Create(tex,new Rect(0.0f,0.0f,(float)tex.width,(float)tex.height),new Vector2(0.5f,0.5f));
+                    _uiImage.sprite = Sprite.Create(tex,new Rect(0.0f,0.0f,(float)tex.width,(float)tex.height),new Vector2(0.5f,0.5f));
 				
 
                 
@@ -110,7 +110,7 @@ public class FullBanner_UnityUI : MonoBehaviour {
 
 		if(tex)
 		{
-			Destroy(_uiTexture.sprite);
+			Destroy(_uiImage.sprite);
 			Destroy(tex);
 		}
 	}

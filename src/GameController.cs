@@ -125,9 +125,9 @@ public class GameController : MonoBehaviour
         // Intro sequence driven by PrepareStep. 0 slides the intro board in and shows the tap hint
         // (becomes 1). A tap outside a block or RemovePrepare sets 2, which slides it out. 2 then
         // recentres the background (becomes 3). 3 destroys the intro and builds the jewel grid.
-        Common.common.moveTolocal(GribManager.manager.Parent[(int)Valuables.Parent.IB].gameObject, Vector3.zero, 0.5f, PrepareStepOne(PrepareStep));
+        Common.common.moveTolocal(GribManager.manager.Parent[(int)Valuables.Parent.IB].gameObject, Vector3.zero, 0.5f, IEPrepareStep(PrepareStep));
     }
-    IEnumerator PrepareStepOne(int step)
+    IEnumerator IEPrepareStep(int step)
     {
         switch (step)
         {
@@ -140,7 +140,7 @@ public class GameController : MonoBehaviour
                 // Centres the background on the grid: cells are 0.59 units apart, so 8 columns
                 // give -(7*0.59)/2 = -2.065.
                 Common.common.moveTolocal(GribManager.manager.Parent[(int)Valuables.Parent.Bg].gameObject, new Vector3(-(GribManager.manager.mapSizeX - 1) * 0.59f / 2, GribManager.manager.Parent[(int)Valuables.Parent.Bg].localPosition.y), 0.5f,
-                                                     PrepareStepOne(PrepareStep));
+                                                     IEPrepareStep(PrepareStep));
                 PrepareStep = 3;
                 break;
             case 3:
@@ -166,7 +166,7 @@ public class GameController : MonoBehaviour
                 if (Obj == null || (Obj != null && !Obj.CompareTag("block")))
                 {
                     PrepareStep = 2;
-                    Common.common.moveTolocal(GribManager.manager.Parent[(int)Valuables.Parent.IB].gameObject, new Vector3(543, 0f), 0.5f, PrepareStepOne(PrepareStep));
+                    Common.common.moveTolocal(GribManager.manager.Parent[(int)Valuables.Parent.IB].gameObject, new Vector3(543, 0f), 0.5f, IEPrepareStep(PrepareStep));
                     GribManager.manager.Parent[(int)Valuables.Parent.IB].GetChild((int)Valuables.IBChild.Tap).gameObject.SetActive(false);
                 }
 
@@ -184,7 +184,7 @@ public class GameController : MonoBehaviour
         if(PrepareStep == 1 && gameState == Valuables.GameState.PREPARE)
         {
             PrepareStep = 2;
-            Common.common.moveTolocal(GribManager.manager.Parent[(int)Valuables.Parent.IB].gameObject, new Vector3(543, 41f), 0.5f, PrepareStepOne(PrepareStep));
+            Common.common.moveTolocal(GribManager.manager.Parent[(int)Valuables.Parent.IB].gameObject, new Vector3(543, 41f), 0.5f, IEPrepareStep(PrepareStep));
             GribManager.manager.Parent[(int)Valuables.Parent.IB].GetChild((int)Valuables.IBChild.Tap).gameObject.SetActive(false);
         }
     }
@@ -1177,11 +1177,11 @@ public class GameController : MonoBehaviour
     /// </summary>
     void CollectItem(GameObject Obj)
     {
-        GameItem g = Obj.GetComponent<GameItem>();
+        GameItem gameItem = Obj.GetComponent<GameItem>();
 
-        if (g.Amount > 0) //normal
+        if (gameItem.Amount > 0) //normal
         {
-            switch (g.Type)
+            switch (gameItem.Type)
             {
                 case Valuables.Item.SUPERBIRD:
                     Items[0].gameObject.SetActive(true);
@@ -1205,11 +1205,11 @@ public class GameController : MonoBehaviour
                     break;
             }
         }
-        else if (g.Amount <= 0)
+        else if (gameItem.Amount <= 0)
         {
 
             isClickableBottomBar = false;
-            switch (g.Type)
+            switch (gameItem.Type)
             {
                 case Valuables.Item.SUPERBIRD:
                     break;
@@ -1247,72 +1247,71 @@ public class GameController : MonoBehaviour
         // A player with no saved coin key starts from 50 coins here.
         int curCoin = PlayerPrefs.GetInt("coins", 50);
         string itemkey = "";
-        int itemname = 0;
+        int quantity = 0;
         int neededAmount = 0;
         switch (product)
         {
             #region item
-            // Packages cost 25, 45 and 85 coins for 5, 10 and 20 uses; itemname holds the quantity
-            // added.
+            // Packages cost 25, 45 and 85 coins for 5, 10 and 20 uses.
             case "HAMMER25":
                 neededAmount = 25;
                 itemkey = Valuables.KEYITEM[0];
-                itemname = 5;
+                quantity = 5;
                 break;
             case "HAMMER70":
                 neededAmount = 45;
                 itemkey = Valuables.KEYITEM[0];
-                itemname = 10;
+                quantity = 10;
                 break;
             case "HAMMER120":
                 neededAmount = 85;
                 itemkey = Valuables.KEYITEM[0];
-                itemname = 20;
+                quantity = 20;
                 break;
             case "BOMB25":
                 neededAmount = 25;
                 itemkey = Valuables.KEYITEM[1];
-                itemname = 5;
+                quantity = 5;
                 break;
             case "BOMB70":
                 neededAmount = 45;
                 itemkey = Valuables.KEYITEM[1];
-                itemname = 10;
+                quantity = 10;
                 break;
             case "BOMB120":
                 neededAmount = 85;
                 itemkey = Valuables.KEYITEM[1];
-                itemname = 20;
+                quantity = 20;
                 break;
             case "SPIRAL25":
                 neededAmount = 25;
                 itemkey = Valuables.KEYITEM[2];
-                itemname = 5;
+                quantity = 5;
                 break;
             case "SPIRAL70":
                 neededAmount = 45;
                 itemkey = Valuables.KEYITEM[2];
-                itemname = 10;
+                quantity = 10;
                 break;
             case "SPIRAL120":
                 neededAmount = 85;
                 itemkey = Valuables.KEYITEM[2];
-                itemname = 20;
+                quantity = 20;
                 break;
             case "ROCKET25":
                 neededAmount = 25;
                 itemkey = Valuables.KEYITEM[3];
-                itemname = 5;
+                quantity = 5;
                 break;
             case "ROCKET70":
                 neededAmount = 45;
                 itemkey = Valuables.KEYITEM[3];
-                itemname = 10;
+                quantity = 10;
                 break;
             case "ROCKET120":
                 neededAmount = 85;
                 itemkey = Valuables.KEYITEM[3];
-                itemname = 20;
+                quantity = 20;
                 break;
                 #endregion
         }
@@ -1326,7 +1325,7 @@ public class GameController : MonoBehaviour
 
                 //set item
                 int itemap = PlayerPrefs.GetInt(itemkey, 0);
-                PlayerPrefs.SetInt(itemkey, itemap + itemname);
+                PlayerPrefs.SetInt(itemkey, itemap + quantity);
                 PlayerPrefs.Save();
 
                 //close
@@ -1632,10 +1631,10 @@ public class GameController : MonoBehaviour
     void DecreaseItem(Valuables.Item itemtype)
     {
         int i = (int)itemtype;
-        int ap = PlayerPrefs.GetInt(Valuables.KEYITEM[i - 1], 0);
-        ap--;
-        ItemColliders[i].Amount = ap;
-        PlayerPrefs.SetInt(Valuables.KEYITEM[i - 1], ap);
+        int amount = PlayerPrefs.GetInt(Valuables.KEYITEM[i - 1], 0);
+        amount--;
+        ItemColliders[i].Amount = amount;
+        PlayerPrefs.SetInt(Valuables.KEYITEM[i - 1], amount);
         SetPlayerItem(ItemColliders[i]);
     }
 

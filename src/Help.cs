@@ -1,9 +1,9 @@
 /*
  * Runs the guided tutorial for levels 1 to 4: each step shows one panel sprite and highlights a
- * fixed set of grid cells. HelpStart picks the step from the level plus the time counter, lights
+ * fixed set of grid cells. HelpStart picks the step from the level plus the step counter, lights
  * those cells and hands the last two positions to Supporter as the hinted swap. DisableHelp clears
- * the highlights, advances time unless paused, and destroys the object once no further step
- * follows. On level 5 and above, HelpStart destroys the object at once.
+ * the highlights, advances the step counter unless paused, and destroys the object once no further
+ * step follows. On level 5 and above, HelpStart destroys the object at once.
  */
 using UnityEngine;
 
@@ -35,7 +35,7 @@ public class Help : MonoBehaviour
     /// Step counter that is added to the level. Level 1 advances by 20 per step and other levels by
     /// 10, so level 2 moves from sum 2 to sum 12.
     /// </summary>
-    int time = 0;
+    int step = 0;
     Vector2[] listPos;
     // Use this for initialization
     void Awake()
@@ -55,7 +55,7 @@ public class Help : MonoBehaviour
             // afterwards (4 to 6 for levels 2 to 4). Level 1 overrides this with 8 and 9 for its
             // later steps.
             int id;
-            if (time == 0)
+            if (step == 0)
             {
                 id = PLayerInfo.MapPlayer.Level - 1;
             }
@@ -65,11 +65,11 @@ public class Help : MonoBehaviour
             }
             if (PLayerInfo.MapPlayer.Level == 1)
             {
-                if (time == 20)
+                if (step == 20)
                 {
                     id = 8;
                 }
-                else if (time == 40)
+                else if (step == 40)
                 {
                     id = 9;
                     Panel.transform.localPosition = new Vector3(0, 1.64f, 0);
@@ -96,16 +96,17 @@ public class Help : MonoBehaviour
     public void DisableHelp(bool isPause = false)
     {
         transform.GetChild(0).gameObject.SetActive(false);
-        // A paused close leaves time unchanged, so the next HelpStart shows the same step again.
+        // A paused close leaves the step counter unchanged, so the next HelpStart shows the same
+        // step again.
         if (!isPause)
         {
             if (PLayerInfo.MapPlayer.Level == 1)
             {
-                time += 20;
+                step += 20;
             }
             else
             {
-                time += 10;
+                step += 10;
             }
         }
         
@@ -128,7 +129,7 @@ public class Help : MonoBehaviour
 
     private Vector2[] GetPos(int level)
     {
-        switch (level + time)
+        switch (level + step)
         {
             case 1:
                 return Pos1;
@@ -175,15 +176,15 @@ public class Help : MonoBehaviour
 
 
     /// <summary>
-    /// This runs after time has advanced, or after a paused close that left it. The object is kept
-    /// while level+time is 1 to 4, 12 to 14, 21 or 41. Level 1 goes through 21 and 41, then
-    /// reaches 61 and is destroyed; level 2 goes to 12, then 22.
+    /// This runs after the step counter has advanced, or after a paused close that left it. The
+    /// object is kept while level + step is 1 to 4, 12 to 14, 21 or 41. Level 1 goes through 21 and
+    /// 41, then reaches 61 and is destroyed; level 2 goes to 12, then 22.
     /// </summary>
     private bool isDestroy(int level)
     {
-        if ((level + time < 5 && level + time > 0) ||
-            (level + time > 11 && level + time < 15) || 
-            level + time == 21 || level + time == 41)
+        if ((level + step < 5 && level + step > 0) ||
+            (level + step > 11 && level + step < 15) || 
+            level + step == 21 || level + step == 41)
         {
             return false;
         }

@@ -114,11 +114,11 @@ public class Home : UnityEngine.MonoBehaviour {
         this.Setting.SetActive(false);
     }
     public void LoginFb() {
-        System.Collections.Generic.List<string> second = new System.Collections.Generic.List<string>();
-        second.Add("public_profile");
-        second.Add("email");
-        second.Add("user_friends");
-        Facebook.Unity.FB.LogInWithReadPermissions(second, this.HandleResult);
+        System.Collections.Generic.List<string> permissions = new System.Collections.Generic.List<string>();
+        permissions.Add("public_profile");
+        permissions.Add("email");
+        permissions.Add("user_friends");
+        Facebook.Unity.FB.LogInWithReadPermissions(permissions, this.HandleResult);
         // Refreshes the buttons at once; HandleResult refreshes them again after a successful
         // result.
         this.LoginChecker();

@@ -11,7 +11,7 @@ public class InHouseIcon_UnityUI : MonoBehaviour {
 
 	string gameURL;
 
-	Image _uiTexture;
+	Image _uiImage;
 	Texture2D tex;
 	
 	public int iconNumber;
@@ -24,10 +24,10 @@ public class InHouseIcon_UnityUI : MonoBehaviour {
 	{
 		if(DecideGame.instance && iconNumber<DecideGame.instance.finalGames.Count)
 		{
-			if(!_uiTexture)
+			if(!_uiImage)
 			{
 				
-				_uiTexture = (Image)GetComponent(typeof(Image));
+				_uiImage = (Image)GetComponent(typeof(Image));
 			}
 
 			string finalFileName = Application.persistentDataPath+"/InHouse/Icon"+iconNumber.ToString()+".png";
@@ -39,7 +39,7 @@ public class InHouseIcon_UnityUI : MonoBehaviour {
 				
 				if(tex)
 				{
-					Destroy(_uiTexture.sprite);
+					Destroy(_uiImage.sprite);
 					Destroy(tex);
 				}
 				
@@ -47,13 +47,13 @@ public class InHouseIcon_UnityUI : MonoBehaviour {
 				
 				tex.LoadImage(fileData);
 
-				_uiTexture.sprite = Sprite.Create(tex,new Rect(0.0f,0.0f,(float)tex.width,(float)tex.height),new Vector2(0.5f,0.5f));
+				_uiImage.sprite = Sprite.Create(tex,new Rect(0.0f,0.0f,(float)tex.width,(float)tex.height),new Vector2(0.5f,0.5f));
 
-				_uiTexture.enabled = true;
+				_uiImage.enabled = true;
 				
 			}else
 			{
-				_uiTexture.enabled = false;
+				_uiImage.enabled = false;
 			}
 			
 			gameURL = DecideGame.instance.finalGames[iconNumber].redirect_url_android;

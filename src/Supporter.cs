@@ -27,7 +27,7 @@ public class Supporter : MonoBehaviour
     bool isReset = false;
     Jewel obj;
     Jewel obj1;
-    float h;
+    float depth;
     Jewel jewelTmp;
     List<Jewel> jewelList;
     void Awake()
@@ -158,14 +158,14 @@ public class Supporter : MonoBehaviour
     {
         if (Help.help == null)
         {
-            h = -1;
+            depth = -1;
         }
         else
         {
-            h = -6.2f;
+            depth = -6.2f;
         }
-        ObjRender[0].transform.localPosition = new Vector3(jewelAvailable[0].transform.localPosition.x, jewelAvailable[0].transform.localPosition.y, h);
-        ObjRender[1].transform.localPosition = new Vector3(jewelAvailable[1].transform.localPosition.x, jewelAvailable[1].transform.localPosition.y, h);
+        ObjRender[0].transform.localPosition = new Vector3(jewelAvailable[0].transform.localPosition.x, jewelAvailable[0].transform.localPosition.y, depth);
+        ObjRender[1].transform.localPosition = new Vector3(jewelAvailable[1].transform.localPosition.x, jewelAvailable[1].transform.localPosition.y, depth);
         ObjRender[0].SetActive(true);
         ObjRender[1].SetActive(true);
     }

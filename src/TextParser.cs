@@ -27,14 +27,14 @@ public class TextParser: MonoBehaviour {
 	
 	public void ParseTextFile(string txt)
 	{
-		IList jsondictionary = (IList)Json.Deserialize(txt);
+		IList jsonList = (IList)Json.Deserialize(txt);
 		
 		
-		gameDataArray = new GameData[jsondictionary.Count];
+		gameDataArray = new GameData[jsonList.Count];
 			
-			for(int i=0;i<jsondictionary.Count;i++)
+			for(int i=0;i<jsonList.Count;i++)
 			{
-				IDictionary gamesDictionary = (IDictionary)jsondictionary[i];
+				IDictionary gamesDictionary = (IDictionary)jsonList[i];
 				
 				
 				GameData temp = new GameData();

@@ -19,8 +19,8 @@ public class WinUI : MonoBehaviour
     public Sprite[] spriteItem;
     public Image imgItem;
     public GameObject RateUs;
-    int d = 0;
-    int sc = 0;
+    int countStep = 0;
+    int shownScore = 0;
     // Use this for initialization
     void Start()
     {
@@ -103,13 +103,13 @@ public class WinUI : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
         }
         // Counts up in 20 steps of Score/20, one every 0.1 s. Integer division drops the
-        // remainder, so a score of 1234 reaches 1220 before the exact score is written. d and sc
-        // live on the instance, so the count-up runs once per instance.
-        while (d < 20)
+        // remainder, so a score of 1234 reaches 1220 before the exact score is written. countStep
+        // and shownScore live on the instance, so the count-up runs once per instance.
+        while (countStep < 20)
         {
-            d++;
-            sc += GameController.action.Score / 20;
-            UIText[1].text = sc.ToString();
+            countStep++;
+            shownScore += GameController.action.Score / 20;
+            UIText[1].text = shownScore.ToString();
             yield return new WaitForSeconds(0.1f);
         }
         UIText[1].text = GameController.action.Score.ToString();
