@@ -28,7 +28,7 @@ public class DecideGame : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		if((float)Screen.width/(float)Screen.height>1.0f)
+		if((float)Screen.width/Screen.height>1.0f)
 		{
 			isLandscape = true;
 		}

@@ -74,7 +74,7 @@ public class FullBanner_UnityUI : MonoBehaviour {
 					
                    
 					
-                    _uiImage.sprite = Sprite.Create(tex,new Rect(0.0f,0.0f,(float)tex.width,(float)tex.height),new Vector2(0.5f,0.5f));
+                    _uiImage.sprite = Sprite.Create(tex,new Rect(0.0f,0.0f,tex.width,tex.height),new Vector2(0.5f,0.5f));
 				
 
                 

@@ -276,13 +276,11 @@ public class GameController : MonoBehaviour
         // finger.
         if (CurrentItem.Type == Valuables.Item.HAMMER)
         {
-            Vector2 vec = hammerCheckpoint;
-            PointerItem = JewelTouchChecker(Input.mousePosition, vec);
+            PointerItem = JewelTouchChecker(Input.mousePosition, hammerCheckpoint);
         }
         else
         {
-            Vector2 vec = new Vector2(0f, 0.32f);
-            PointerItem = JewelTouchChecker(Input.mousePosition, vec);
+            PointerItem = JewelTouchChecker(Input.mousePosition, new Vector2(0f, 0.32f));
         }
         CellEffectUpdate(PointerItem);
 
@@ -546,8 +544,7 @@ public class GameController : MonoBehaviour
 
     public bool RuleChecker(Jewel jewel1)
     {
-        bool isMagic = Rule(jewel1);
-        return isMagic;
+        return Rule(jewel1);
     }
 
     bool Rule(Jewel jewel)
@@ -571,10 +568,8 @@ public class GameController : MonoBehaviour
         bool isMagic2 = false;
         // Each side is tested as if the swap had already happened. jewel1's type is checked from
         // jewel2's cell, excluding jewel1's own cell, and the other way round for the second call.
-        tmpList1 = Process((int)jewel2.JewelPosition.x, (int)jewel2.JewelPosition.y, new Vector2((int)jewel1.JewelPosition.x,
-            (int)jewel1.JewelPosition.y), jewel1.JewelType, ref isMagic);
-        tmpList2 = Process((int)jewel1.JewelPosition.x, (int)jewel1.JewelPosition.y, new Vector2((int)jewel2.JewelPosition.x,
-            (int)jewel2.JewelPosition.y), jewel2.JewelType, ref isMagic2);
+        tmpList1 = Process((int)jewel2.JewelPosition.x, (int)jewel2.JewelPosition.y, jewel1.JewelPosition, jewel1.JewelType, ref isMagic);
+        tmpList2 = Process((int)jewel1.JewelPosition.x, (int)jewel1.JewelPosition.y, jewel2.JewelPosition, jewel2.JewelType, ref isMagic2);
         tmpList1.Add(jewel1);
         tmpList2.Add(jewel2);
 
@@ -614,10 +609,8 @@ public class GameController : MonoBehaviour
     //doi cho 2 jewel
     public void Swap2Jewel(Jewel jewel1, Jewel jewel2)
     {
-        Jewel tmpJewel = jewel1;
-
         GribManager.manager.Jewels[(int)jewel1.JewelPosition.x, (int)jewel1.JewelPosition.y] = jewel2;
-        GribManager.manager.Jewels[(int)jewel2.JewelPosition.x, (int)jewel2.JewelPosition.y] = tmpJewel;
+        GribManager.manager.Jewels[(int)jewel2.JewelPosition.x, (int)jewel2.JewelPosition.y] = jewel1;
 
 
         Vector2 tmpVal = jewel1.JewelPosition;
@@ -636,7 +629,7 @@ public class GameController : MonoBehaviour
 
             // The spawn point is the last entry, which is always the jewel the caller appended,
             // i.e. the one the player moved.
-            regPos = new Vector2((int)list2[list2.Count - 1].JewelPosition.x, (int)list2[list2.Count - 1].JewelPosition.y);
+            regPos = list2[list2.Count - 1].JewelPosition;
             if (b)
             {
                 // With b set, every member except the last two is re-scanned; a longer crossing
@@ -650,7 +643,7 @@ public class GameController : MonoBehaviour
                     {
 
                         list2 = list1;
-                        regPos = new Vector2((int)list2[list2.Count - 1].JewelPosition.x, (int)list2[list2.Count - 1].JewelPosition.y);
+                        regPos = list2[list2.Count - 1].JewelPosition;
                     }
                 }
             }
@@ -1324,8 +1317,7 @@ public class GameController : MonoBehaviour
                 PlayerPrefs.SetInt("coins", curCoin - neededAmount);
 
                 //set item
-                int itemap = PlayerPrefs.GetInt(itemkey, 0);
-                PlayerPrefs.SetInt(itemkey, itemap + quantity);
+                PlayerPrefs.SetInt(itemkey, PlayerPrefs.GetInt(itemkey, 0) + quantity);
                 PlayerPrefs.Save();
 
                 //close
@@ -1916,8 +1908,7 @@ public class GameController : MonoBehaviour
             if (DataLoader.MyData[i].Locked == true)
             {
                 DataLoader.MyData[i].Locked = false;
-                PlayerUtils p = new PlayerUtils();
-                p.Save(DataLoader.MyData);
+                new PlayerUtils().Save(DataLoader.MyData);
                 return;
             }
         }
@@ -1927,8 +1918,7 @@ public class GameController : MonoBehaviour
     {
         // The quit time is saved both on quit and on destroy, so leaving the scene also records
         // it.
-        string systemTime = System.DateTime.Now.ToString();
-        PlayerPrefs.SetString("VremeQuit", systemTime);
+        PlayerPrefs.SetString("VremeQuit", System.DateTime.Now.ToString());
         PlayerPrefs.Save();
     }
 
@@ -1940,8 +1930,7 @@ public class GameController : MonoBehaviour
 
     void OnDestroy()
     {
-        string systemTime = System.DateTime.Now.ToString();
-        PlayerPrefs.SetString("VremeQuit", systemTime);
+        PlayerPrefs.SetString("VremeQuit", System.DateTime.Now.ToString());
         PlayerPrefs.Save();
     }
 }

@@ -25,7 +25,7 @@ public class ItemUpdate : MonoBehaviour
         }
         else
         {
-            newpos = new Vector3(mousepos.x, mousepos.y + (float)0.32, -5.1f);
+            newpos = new Vector3(mousepos.x, mousepos.y + 0.32f, -5.1f);
         }
         transform.position = newpos;
     }

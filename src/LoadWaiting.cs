@@ -17,8 +17,7 @@ public class LoadWaiting : UnityEngine.MonoBehaviour {
         UnityEngine.Application.LoadLevel("HomeScene");
     }
     private void OnApplicationQuit() {
-        string text = System.DateTime.Now.ToString();
-        UnityEngine.PlayerPrefs.SetString("VremeQuit", text);
+        UnityEngine.PlayerPrefs.SetString("VremeQuit", System.DateTime.Now.ToString());
         UnityEngine.PlayerPrefs.Save();
     }
 }

@@ -68,26 +68,22 @@ public class WinUI : MonoBehaviour
         if (ran > 0 && ran < 11)
         {
             imgItem.sprite = spriteItem[0];
-            int a = PlayerPrefs.GetInt(Valuables.KEYITEM[0], 0);
-            PlayerPrefs.SetInt(Valuables.KEYITEM[0], a + 1);
+            PlayerPrefs.SetInt(Valuables.KEYITEM[0], PlayerPrefs.GetInt(Valuables.KEYITEM[0], 0) + 1);
         }
         else if (ran > 10 && ran < 21)
         {
             imgItem.sprite = spriteItem[1];
-            int a = PlayerPrefs.GetInt(Valuables.KEYITEM[1], 0);
-            PlayerPrefs.SetInt(Valuables.KEYITEM[1], a + 1);
+            PlayerPrefs.SetInt(Valuables.KEYITEM[1], PlayerPrefs.GetInt(Valuables.KEYITEM[1], 0) + 1);
         }
         else if (ran > 20 && ran < 31)
         {
             imgItem.sprite = spriteItem[2];
-            int a = PlayerPrefs.GetInt(Valuables.KEYITEM[2], 0);
-            PlayerPrefs.SetInt(Valuables.KEYITEM[2], a + 1);
+            PlayerPrefs.SetInt(Valuables.KEYITEM[2], PlayerPrefs.GetInt(Valuables.KEYITEM[2], 0) + 1);
         }
         else
         {
             imgItem.sprite = spriteItem[3];
-            int a = PlayerPrefs.GetInt(Valuables.KEYITEM[3], 0);
-            PlayerPrefs.SetInt(Valuables.KEYITEM[3], a + 1);
+            PlayerPrefs.SetInt(Valuables.KEYITEM[3], PlayerPrefs.GetInt(Valuables.KEYITEM[3], 0) + 1);
         }
         StartCoroutine(ShowStar(star));
     }
@@ -130,9 +126,8 @@ public class WinUI : MonoBehaviour
     /// </summary>
     public void SaveData()
     {
-        PlayerUtils pu = new PlayerUtils();
         if (PLayerInfo.MapPlayer.Level < 200)
             DataLoader.MyData[PLayerInfo.MapPlayer.Level].Locked = false;
-        pu.Update(PLayerInfo.MapPlayer);
+        new PlayerUtils().Update(PLayerInfo.MapPlayer);
     }
 }
