@@ -512,7 +512,7 @@ public class GameController : MonoBehaviour
         {
             // Types 9 and above cannot combine with MAGIC. Two MAGIC jewels also bounce back
             // instead of firing.
-            if (jewel1.JewelType < 9 && jewel2.JewelType < 9)
+            if (jewel1.JewelType < (int)Valuables.JewelType.VIRUS && jewel2.JewelType < (int)Valuables.JewelType.VIRUS)
             {
                 if (jewel1.JewelPower == Valuables.JewelPower.MAGIC && jewel2.JewelPower == Valuables.JewelPower.MAGIC)
                 {
@@ -749,7 +749,7 @@ public class GameController : MonoBehaviour
         else if (count >= 6 || isMagic)
         {
             SoundController.Sound.Fusion();
-            jewel = GribManager.manager.JewelsIns((int)jewelPosition.x, (int)jewelPosition.y, 6, Valuables.JewelPower.MAGIC);
+            jewel = GribManager.manager.JewelsIns((int)jewelPosition.x, (int)jewelPosition.y, (int)Valuables.JewelType.MAGIC, Valuables.JewelPower.MAGIC);
         }
 
         if (jewel != null)
@@ -954,7 +954,7 @@ public class GameController : MonoBehaviour
                 {
                     // Types of 9 and above are never destroyed by blasts, lightning or the super
                     // bird.
-                    if (GribManager.manager.Jewels[i, j] != null && !GribManager.manager.Jewels[i, j].isDestroy && GribManager.manager.Jewels[i, j].JewelType < 9)
+                    if (GribManager.manager.Jewels[i, j] != null && !GribManager.manager.Jewels[i, j].isDestroy && GribManager.manager.Jewels[i, j].JewelType < (int)Valuables.JewelType.VIRUS)
                     {
 
                         GribManager.manager.Jewels[i, j].JewelDestroy(count * 10, false, false);
@@ -970,7 +970,7 @@ public class GameController : MonoBehaviour
         int count = 1;
         for (int i = 0; i < cacheCell.Count; i++)
         {
-            if (GribManager.manager.Jewels[(int)cacheCell[i].CellPosition.x, (int)cacheCell[i].CellPosition.y] != null && !GribManager.manager.Jewels[(int)cacheCell[i].CellPosition.x, (int)cacheCell[i].CellPosition.y].isDestroy && GribManager.manager.Jewels[(int)cacheCell[i].CellPosition.x, (int)cacheCell[i].CellPosition.y].JewelType < 9)
+            if (GribManager.manager.Jewels[(int)cacheCell[i].CellPosition.x, (int)cacheCell[i].CellPosition.y] != null && !GribManager.manager.Jewels[(int)cacheCell[i].CellPosition.x, (int)cacheCell[i].CellPosition.y].isDestroy && GribManager.manager.Jewels[(int)cacheCell[i].CellPosition.x, (int)cacheCell[i].CellPosition.y].JewelType < (int)Valuables.JewelType.VIRUS)
             {
 
                 GribManager.manager.Jewels[(int)cacheCell[i].CellPosition.x, (int)cacheCell[i].CellPosition.y].JewelDestroy(count * 10, true, false);
@@ -1080,7 +1080,7 @@ public class GameController : MonoBehaviour
 
     bool LightingPowerCondition(int x, int y)
     {
-        if (GribManager.manager.Jewels[x, y] != null && !GribManager.manager.Jewels[x, y].isDestroy && GribManager.manager.Jewels[x, y].JewelType < 9)
+        if (GribManager.manager.Jewels[x, y] != null && !GribManager.manager.Jewels[x, y].isDestroy && GribManager.manager.Jewels[x, y].JewelType < (int)Valuables.JewelType.VIRUS)
         {
             return true;
         }
@@ -1401,7 +1401,7 @@ public class GameController : MonoBehaviour
             case Valuables.Item.SPIRAL:
                 // Spiral works only on types 0 to 5; on other jewels no charge is used and input
                 // is re-enabled.
-                if (GribManager.manager.Jewels[x, y].JewelType < 6)
+                if (GribManager.manager.Jewels[x, y].JewelType < (int)Valuables.JewelType.MAGIC)
                 {
                     MagicPower(GribManager.manager.Jewels[x, y].JewelType, GribManager.manager.Jewels[x, y].transform.localPosition);
                     DecreaseItem(Valuables.Item.SPIRAL);
@@ -1676,9 +1676,9 @@ public class GameController : MonoBehaviour
         // slot to move into. The axis values name which side each piece travels along.
         Jewel center = GribManager.manager.Jewels[x, y];
         GribManager.manager.Jewels[x, y] = null;
-        TornadoPiece(x, y - 1, 4);
-        TornadoPiece(x + 1, y - 1, 1);
-        TornadoPiece(x + 1, y, 2);
+        TornadoPiece(x, y - 1, (int)Valuables.PieceLocation.Up);
+        TornadoPiece(x + 1, y - 1, (int)Valuables.PieceLocation.Left);
+        TornadoPiece(x + 1, y, (int)Valuables.PieceLocation.Down);
 
         if (center != null)
             center.TornadoMoving((int)Valuables.PieceLocation.Center);
@@ -1688,13 +1688,13 @@ public class GameController : MonoBehaviour
         Jewel center = GribManager.manager.Jewels[x, y];
         GribManager.manager.Jewels[x, y] = null;
 
-        TornadoPiece(x, y - 1, 4);
-        TornadoPiece(x, y - 2, 4);
-        TornadoPiece(x + 1, y - 2, 1);
-        TornadoPiece(x + 2, y - 2, 1);
-        TornadoPiece(x + 2, y - 1, 2);
-        TornadoPiece(x + 2, y, 2);
-        TornadoPiece(x + 1, y, 3);
+        TornadoPiece(x, y - 1, (int)Valuables.PieceLocation.Up);
+        TornadoPiece(x, y - 2, (int)Valuables.PieceLocation.Up);
+        TornadoPiece(x + 1, y - 2, (int)Valuables.PieceLocation.Left);
+        TornadoPiece(x + 2, y - 2, (int)Valuables.PieceLocation.Left);
+        TornadoPiece(x + 2, y - 1, (int)Valuables.PieceLocation.Down);
+        TornadoPiece(x + 2, y, (int)Valuables.PieceLocation.Down);
+        TornadoPiece(x + 1, y, (int)Valuables.PieceLocation.Right);
 
         if (center != null)
             center.TornadoMoving((int)Valuables.PieceLocation.Center);
