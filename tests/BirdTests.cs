@@ -1,5 +1,4 @@
-// Jobs 10, 11, 12 and 17: birds and lives, tornados and the virus, winning, and the ads after
-// finished games.
+// Birds and lives, tornados and the virus, winning, and the ads after finished games.
 using System.Linq;
 using UnityEngine;
 using Xunit;

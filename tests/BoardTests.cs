@@ -1,5 +1,5 @@
-// Jobs 4 to 9 and 21: the level map, the intro, swaps, power jewels, hints, the tutorial and
-// WriteMaptoFile, played from the start as a player would.
+// The level map, the intro, swaps, power jewels, hints, the tutorial and WriteMaptoFile, played
+// from the start as a player would.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 16 and 18: the play screen's buttons and the back key, and the rewarded video.
+// The play screen's buttons and the back key, and the rewarded video.
 using Xunit;
 
 namespace Tests

@@ -1,5 +1,5 @@
-// Jobs 13, 14 and 15: the items dragged from the bar, buying them with coins, and the in-app
-// purchases the billing stand-in refuses.
+// The items dragged from the bar, buying them with coins, and the in-app purchases the billing
+// stand-in refuses.
 using System.Linq;
 using Example;
 using StandIn;

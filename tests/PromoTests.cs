@@ -1,4 +1,4 @@
-// Job 19: the cross-promotion list, the games chosen, the images saved and shown, the clicks.
+// The cross-promotion list, the games chosen, the images saved and shown, the clicks.
 using System.Diagnostics;
 using System.IO;
 using System.Linq;

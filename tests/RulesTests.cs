@@ -1,4 +1,4 @@
-// The rules the jobs rest on: line finding, the swap's exclusion of the partner's cell, drops
+// The rules the game rests on: line finding, the swap's exclusion of the partner's cell, drops
 // over holes, birds at the edge and over holes, and the tornados' turn.
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,5 @@
-// Jobs 1, 2, 3 and 20: the splash and loading screens, the home screen, the sign-in buttons and
-// the Arabic text components.
+// The splash and loading screens, the home screen, the sign-in buttons and the Arabic text
+// components.
 using Xunit;
 
 namespace Tests
